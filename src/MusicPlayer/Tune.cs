@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MathTools;
 using ImportData;
+using Renderer;
 
 namespace MusicPlayer
 {

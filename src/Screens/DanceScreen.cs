@@ -6,7 +6,6 @@ using Renderer;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Input;
 using Weapons;
-using Units;
 using Enemies;
 using Player;
 using MathTools;

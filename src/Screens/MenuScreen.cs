@@ -193,6 +193,8 @@ namespace Screens
 			}
 
 			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "ROOM", "TROPHY", new BouncyButtonSide.SelectFunc(Trophy)));
+			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "CHALLENGE", new BouncyButtonSide.SelectFunc(Challenge)));
+			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "DANCE", new BouncyButtonSide.SelectFunc(Dance)));
 			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "CREDITS", new BouncyButtonSide.SelectFunc(CreditScreen)));
 			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "CONTROLLER", "CHANGE", new BouncyButtonSide.SelectFunc(Restart)));
 			m_ButtonManager.AddButton(new BouncyButtonSide(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "QUIT GAME", new BouncyButtonSide.SelectFunc(ExitGame)));
@@ -203,6 +205,7 @@ namespace Screens
 			m_ButtonManagerControls.AddButton(new BouncyButton(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "DRUMS", new BouncyButton.SelectFunc(SetDrums), new Vector2(-1.0f, 0.0f)));
 			m_ButtonManagerControls.AddButton(new BouncyButton(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "CONTROLLER", new BouncyButton.SelectFunc(SetController), new Vector2(-1.0f, 0.0f)));
 			m_ButtonManagerControls.AddButton(new BouncyButton(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "(LEFTY)", "GUITAR", new BouncyButton.SelectFunc(SetGuitarLeft), new Vector2(-1.0f, 0.0f)));
+			m_ButtonManagerControls.AddButton(new BouncyButton(new Vector2(0, 0), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "KEYBOARD", new BouncyButton.SelectFunc(SetKeyboard), new Vector2(-1.0f, 0.0f)));
 
 			m_ButtonManagerDifficulty = new ButtonManager();
 			m_ButtonManagerDifficulty.AddButton(new BouncyButton(SceneRenderer.GetScreenDim() / 2.0f - new Vector2(-250.0f, 80.0f), SpriteManager.GetSprite("images/menus/blankbutton", new Vector2(), 0.5f), "EASY", new BouncyButton.SelectFunc(SetEasy), new Vector2(-1.0f, 0.0f)));

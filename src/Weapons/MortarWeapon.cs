@@ -69,9 +69,7 @@ namespace Weapons
                         // 200; a unit 50 away takes 200 × (1 − 50/200) = 150.
                         float damageDist = fMortarDamage * (1 - (enemy.Position - p.Position).Length() / range);
                         float gained = enemy.Damage(0, damageDist);
-                        // The score factor used here is the running sum over shells that have
-                        // expired so far in this update, not only this shell's.
-                        PrototypeDefense.Game1.RegisterDamage(gained * scoreMod);
+                        PrototypeDefense.Game1.RegisterDamage(gained * p.ScoreMod);
                     }
                     allunits.Clear();
                 }
