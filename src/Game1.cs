@@ -35,6 +35,10 @@ namespace PrototypeDefense
         private static bool m_bTrialExpired;
 
         private GraphicsDeviceManager m_graphics;
+        /// <summary>
+        /// The part of a millisecond that the last frame's whole milliseconds left over.
+        /// </summary>
+        private double m_fLeftoverMilli;
 
         public Game1()
         {
@@ -65,7 +69,9 @@ namespace PrototypeDefense
                 pads[i] = GamePad.GetState(i);
             }
             ControlManager.Update(Keyboard.GetState(), pads);
-            UpdateFrame(new TimeTracker((int)gameTime.ElapsedGameTime.TotalMilliseconds));
+            double milli = gameTime.ElapsedGameTime.TotalMilliseconds + m_fLeftoverMilli;
+            m_fLeftoverMilli = milli - (int)milli;
+            UpdateFrame(new TimeTracker((int)milli));
             base.Update(gameTime);
         }
 
@@ -125,7 +131,7 @@ namespace PrototypeDefense
 
         private static string SaveFolder()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PrototypeDefense");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "PrototypeDefense");
         }
 
         /// <summary>

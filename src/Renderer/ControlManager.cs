@@ -20,8 +20,9 @@ namespace Renderer
 
     /// <summary>
     /// Input of the frame from the keyboard and four gamepads. An index picks one gamepad and -1
-    /// any of them; the keyboard counts for every index. Keys: arrows move, Space activates, Enter
-    /// is Start, Escape goes back, 1 to 5 are the frets of lanes 0 to 4.
+    /// any of them; the keyboard counts for every index. Keys: arrows move, Space is both A and
+    /// Start, Escape goes back, 1 to 5 are the frets of lanes 0 to 4; Enter is left to the level
+    /// selector's difficulty.
     /// </summary>
     public static class ControlManager
     {
@@ -97,7 +98,7 @@ namespace Renderer
 
         public static bool PressedStart(int index)
         {
-            return KeyPressed(Keys.Enter) || PressedButton(index, Buttons.Start);
+            return KeyPressed(Keys.Space) || PressedButton(index, Buttons.Start);
         }
 
         public static bool PressedBackButton(int index)

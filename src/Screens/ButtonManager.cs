@@ -7,7 +7,7 @@ namespace Screens
 {
     /// <summary>
     /// A list of buttons with one selected. Down and Right select the next button, Up and Left the
-    /// previous one, wrapping at the ends; activate runs the selected button unless it is
+    /// previous one, wrapping at the ends; activate or start runs the selected button unless it is
     /// disabled.
     /// </summary>
     public class ButtonManager
@@ -91,7 +91,7 @@ namespace Screens
             {
                 Move(-step);
             }
-            else if (ControlManager.PressedActivate(index) && m_iSelectedIndex >= 0 && !m_lButtons[m_iSelectedIndex].Disabled)
+            else if ((ControlManager.PressedActivate(index) || ControlManager.PressedStart(index)) && m_iSelectedIndex >= 0 && !m_lButtons[m_iSelectedIndex].Disabled)
             {
                 m_lButtons[m_iSelectedIndex].Activate();
             }

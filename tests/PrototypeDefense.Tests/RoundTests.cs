@@ -103,7 +103,7 @@ namespace PrototypeDefense.Tests
                 new RoundManager(13, true);
                 Assert.IsType<MinigamePlaceholder>(Top);
 
-                Press(Keys.Enter);
+                Press(Keys.Space);
 
                 Assert.IsType<LevelSelector>(Top);
                 Assert.Equal((int)Difficulty.Medium, Game1.GetLevelsWon()[13]);
@@ -119,7 +119,7 @@ namespace PrototypeDefense.Tests
             {
                 Game1.SetCurrentLevel(20);
                 new ChallengeScreen();
-                Press(Keys.Enter);
+                Press(Keys.Space);
 
                 Assert.True(Game1.GetTrophies()[14]);
                 Assert.Equal(20, Game1.GetCurrentLevel());
