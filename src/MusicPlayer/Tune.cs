@@ -70,6 +70,7 @@ namespace MusicPlayer
         public void Play(int preOffsetTime)
         {
             m_iCurTime = 0;
+            m_iIndex = 0;
             m_bPlay = true;
 
             Iterate(preOffsetTime);
