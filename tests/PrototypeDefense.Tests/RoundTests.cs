@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using ImportData;
 using Microsoft.Xna.Framework.Input;
 using Renderer;
 using Screens;
@@ -91,6 +94,28 @@ namespace PrototypeDefense.Tests
                 Assert.Equal(1, selector.GetIndex());
                 Assert.Equal(-1, Game1.GetLevelsWon()[1]);
                 Assert.Equal(1, Game1.GetCurrentLevel());
+            });
+        }
+
+        /// <summary>
+        /// The round's music started again plays its tune from the first tone, not from where it stopped.
+        /// </summary>
+        [Fact]
+        public void MusicStartedAgainPlaysFromItsFirstTone()
+        {
+            Run(() =>
+            {
+                MusicTuneImportData tune = new MusicTuneImportData { EndTime = 1000, PlayPoints = { 100, 200 }, Tones = { new MusicToneImportData(), new MusicToneImportData() } };
+                MusicPlayer.Path music = new MusicPlayer.Path(new MusicPathImportData { Durations = { 1000 }, StartTimes = { 0 }, Tunes = { tune } });
+                IList queued = (IList)typeof(SoundManager).GetField("m_lToPlay", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                int before = queued.Count;
+
+                music.Play(0, 0);
+                music.Update(150);
+                Assert.Equal(before + 1, queued.Count);
+                music.Play(0, 0);
+                music.Update(150);
+                Assert.Equal(before + 2, queued.Count);
             });
         }
 
